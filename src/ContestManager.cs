@@ -665,7 +665,7 @@ public class ContestManager : MonoBehaviour
             eyeShadowLeft.gameObject.SetActive(true);
 
             int index = PlayerPrefs.GetInt("EyeShadow");
-            ColorStruct c = makeUpDataSO.eyeShadowColors[index];
+            MakeUpItem c = makeUpDataSO.eyeShadowColors[index];
 
             eyeShadowRight.GetComponent<Image>().color = c.color;
             eyeShadowLeft.GetComponent<Image>().color = c.color;
@@ -677,7 +677,7 @@ public class ContestManager : MonoBehaviour
 
             EyeLash e = makeUpDataSO.eyeLashes[index];
 
-            if(e.type == EyeLash.EyeLashType.DOWN)
+            if(e.type == EyeLashType.NORMAL)
             {
                 eyeLashLeft2.gameObject.SetActive(false);
                 eyeLashRight2.gameObject.SetActive(false);
@@ -704,7 +704,7 @@ public class ContestManager : MonoBehaviour
             lipstick.gameObject.SetActive(true);
             int index = PlayerPrefs.GetInt("Lipstick");
 
-            Lips l = makeUpDataSO.lips[index];
+            MakeUpItem l = makeUpDataSO.lips[index];
 
             lipstick.GetComponent<Image>().sprite = l.sprite;
         }

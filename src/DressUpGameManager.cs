@@ -441,7 +441,7 @@ public class DressUpGameManager : MonoBehaviour
         {
             var selected = PlayerPrefs.GetInt("EyeLash");
             var newLash = makeUpData.eyeLashes[selected];
-            if (newLash.type == EyeLashType.Type1)
+            if (newLash.type == EyeLashType.NORMAL)
             {
                 eyeLashLeft2.gameObject.SetActive(false);
                 eyeLashRight2.gameObject.SetActive(false);

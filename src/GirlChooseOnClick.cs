@@ -32,7 +32,7 @@ public class GirlChooseOnClick : MonoBehaviour, IPointerClickHandler
 
         if (girlsData.characters[girlIndex].defaultEyeLash != null)
         {
-            if (girlsData.characters[girlIndex].defaultEyeLash.type == EyeLashType.upAndBottom)
+            if (girlsData.characters[girlIndex].defaultEyeLash.type == EyeLashType.NORMAL)
             {
                 canvas.transform.Find("GirlsHolder/Princess" + girlIndex.ToString() + "/AnimationHolder/Legs/Body/Neck/Head/EyesHolder/EyeHolderLeft/EyeOpenLeft/EyeLashesAndLiner/EyeLash").gameObject.SetActive(true);
                 canvas.transform.Find("GirlsHolder/Princess" + girlIndex.ToString() + "/AnimationHolder/Legs/Body/Neck/Head/EyesHolder/EyeHolderRight/EyeOpenRight/EyeLashesAndLiner/EyeLash").gameObject.SetActive(true);

@@ -91,12 +91,21 @@ public class JewelryData : ScriptableObject
         PlayerPrefs.Save();
 
         jewelryPieceUnlocked = "";
+        foreach (JewelryMainStoneData item in mainStonesPrefabs){
+            if (item.unlocked){
+                jewelryPieceUnlocked += mainStonesPrefabs.IndexOf(item).ToString()+",";
+            }
+        }
+        PlayerPrefs.SetString("JewelryMainStonesUnlocked", jewelryPieceUnlocked);
+        PlayerPrefs.Save();
+
+        jewelryPieceUnlocked = "";
         foreach (JewelryMainStonePatternData item in mainStonePatters){
             if (item.unlocked){
                 jewelryPieceUnlocked += mainStonePatters.IndexOf(item).ToString()+",";
             }
         }
-        PlayerPrefs.SetString("JewelryMainStonesUnlocked", jewelryPieceUnlocked);
+        PlayerPrefs.SetString("JewelryMainStonePatternsUnlocked", jewelryPieceUnlocked);
         PlayerPrefs.Save();
 
         jewelryPieceUnlocked = "";
@@ -169,6 +178,13 @@ public class JewelryData : ScriptableObject
 
             foreach(Match m in reg.Matches(jewelryMainStonesUnlocked)){
                 mainStonesPrefabs[Int32.Parse(m.Value)].unlocked = true;
+            }
+        }
+        if (PlayerPrefs.HasKey("JewelryMainStonePatternsUnlocked")){
+            string jewelryMainStonePatternsUnlocked = PlayerPrefs.GetString("JewelryMainStonePatternsUnlocked");
+
+            foreach(Match m in reg.Matches(jewelryMainStonePatternsUnlocked)){
+                mainStonePatters[Int32.Parse(m.Value)].unlocked = true;
             }
         }
         if (PlayerPrefs.HasKey("JewelryBaseColorsUnlocked")){

@@ -41,6 +41,11 @@ public class MakeUpItem
     public bool unlocked;
 }
 
+public enum EyeLashType
+{
+    NORMAL, DOUBLE
+}
+
 [System.Serializable]
 public class EyeLash
 {

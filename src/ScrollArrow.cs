@@ -9,6 +9,10 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
+public enum ScrollMovementDirection {
+    Left, Right
+}
+
 public class ScrollArrow : MonoBehaviour {
     public ScrollRect scroll;
     public ScrollMovementDirection direction;

@@ -5,6 +5,15 @@
 using UnityEngine;
 using UnityEngine.Events;
 
+/// <summary>
+/// The colour names that Unity rich text takes; ToString gives the tag's value.
+/// </summary>
+public enum Colors
+{
+	aqua, black, blue, brown, cyan, darkblue, fuchsia, green, grey, lightblue, lime, magenta,
+	maroon, navy, olive, orange, purple, red, silver, teal, white, yellow
+}
+
 public static class StringLoggingExtensions
 {
 	public static string Colored(this string message, Colors color)

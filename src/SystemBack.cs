@@ -1,6 +1,6 @@
 /*
- * Loads HomeScene when the Escape key, which is the Android back button, is pressed while MapScene
- * is active; other scenes ignore the key.
+ * Loads HomeScene when the Escape key, which is the Android back button, is pressed while the Map
+ * scene is active; other scenes ignore the key.
  */
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -11,7 +11,7 @@ public class SystemBack : MonoBehaviour
     void Update(){
         if (Input.GetKeyDown("escape"))
         {
-            if (SceneManager.GetActiveScene().name == "MapScene")
+            if (SceneManager.GetActiveScene().name == "Map")
             {
                 SceneManager.LoadScene("HomeScene");
             }
