@@ -78,7 +78,7 @@ namespace UnityEngine
         public bool activeSelf { get { return active; } }
         public bool activeInHierarchy
         {
-            get { return active && (transform.parent == null ? !isAsset && !destroyed : transform.parent.gameObject.activeInHierarchy); }
+            get { return active && !destroyed && (transform.parent == null ? !isAsset : transform.parent.gameObject.activeInHierarchy); }
         }
 
         public GameObject(string name) : this(name, false) { }
