@@ -49,6 +49,16 @@ public abstract class HostTest : IDisposable
         return Get(path).GetComponent<T>();
     }
 
+    protected static readonly string[] Tools = { "ItemWelder", "ItemCloth", "ItemHammer" };
+
+    /// <summary>Drags a repair tool over the targets at these x (the row of its kind) and lets them fade.</summary>
+    protected static void Tool(int tool, params int[] xs)
+    {
+        foreach (int x in xs)
+            Do("drag Canvas/JewelryMakerMenu/Items/" + Tools[tool] + " " + x + " " + (1 - tool));
+        Do("wait 0.3");
+    }
+
     /// <summary>What the commands print (Debug.Log included).</summary>
     protected static string Output(params string[] commands)
     {

@@ -13,21 +13,12 @@ public class JewelryMakerTests : HostTest
     const string Stone = "Canvas/MainStoneDecorationMenu/";
     const string StoneChoices = Stone + "DecorationItems/DecorationChoices/DecorationChoicesScroll/ChoicesHolder/#";
     const string Stickers = Stone + "MainStoneHolder/#0/Mask/Stickers/#";
-    static readonly string[] Tools = { "ItemWelder", "ItemCloth", "ItemHammer" };
 
     static void Choose(JewelryType type, int piece)
     {
         JewelryMakerManager.chosenJewelryType = type;
         Host.Start("JewelryMaker");
         Do("click " + Pieces + piece);
-    }
-
-    /// <summary>Drags a tool over the targets at these x (the row of its kind) and lets them fade.</summary>
-    static void Tool(int tool, params int[] xs)
-    {
-        foreach (int x in xs)
-            Do("drag " + Menu + "Items/" + Tools[tool] + " " + x + " " + (1 - tool));
-        Do("wait 0.3");
     }
 
     static ItemDrag Item(int tool) { return Get<ItemDrag>(Menu + "Items/" + Tools[tool]); }
