@@ -27,7 +27,8 @@ public class Assets
 
     static Color Tint(int i) { return new Color(0.2f * (i + 1), 0.5f, 1f - 0.2f * i, 1f); }
 
-    /// <summary>Count entries; those from index `locked` on are locked.</summary>
+    /// <summary>Count entries; those from index `locked` on are locked. A princess's default
+    /// clothes are among the items.</summary>
     static List<T> Entries<T>(int count, int locked, Func<int, bool, T> make)
     {
         return Enumerable.Range(0, count).Select(i => make(i, i < locked)).ToList();
@@ -51,10 +52,10 @@ public class Assets
             defaultEyeLash = new EyeLash { type = i == 1 ? EyeLashType.DOUBLE : EyeLashType.NORMAL, sprite = Art("GirlLash" + i), unlocked = true },
             defaultBlush = new Color(1f, 0.6f, 0.6f, 0.1f * (i + 1)),
             defaultEyeShadow = new Color(0.1f * (i + 1), 0.3f, 0.3f, 0.5f),
-            defaultDress = Art("GirlDress" + i),
-            defaultShoes = new Shoes { leftShoe = Art("GirlShoeLeft" + i), rightShoe = Art("GirlShoeRight" + i), unlocked = true },
-            defaultSocks = i == 2 ? null : Art("GirlSocks" + i),
-            defaultBag = i == 2 ? null : Art("GirlBag" + i),
+            defaultDress = Art("Dress" + i),
+            defaultShoes = girls.shoes[i],
+            defaultSocks = i == 2 ? null : Art("Socks" + i),
+            defaultBag = i == 2 ? null : Art("Bag" + i),
         });
 
         makeUp = ScriptableObject.CreateInstance<MakeUpData>();

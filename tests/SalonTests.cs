@@ -116,7 +116,7 @@ public class SalonTests : HostTest
         Assert.True(Get<ParticleSystem>(DressUpGirl + "Body/Dress/Particle").isPlaying);
         Assert.True(Get(DressUpUi + "CheckButton").activeSelf);
         Reset(DressUpItems, "Dress");
-        Assert.Equal("GirlDress0", Sprite(DressUpGirl + "Body/Dress"));
+        Assert.Equal("Dress0", Sprite(DressUpGirl + "Body/Dress"));
 
         Pick("DressUpGameManager", "Socks", DressUpItems, "Socks");
         Assert.True(Get(DressUpUi + "DressUpInterface/CategorySelect/SocksCategory/psSelected").activeSelf);
@@ -125,11 +125,11 @@ public class SalonTests : HostTest
         Pick("DressUpGameManager", "Shoes", DressUpItems, "Shoes");
         Assert.Equal("ShoeLeft1", Sprite(DressUpGirl + "ShoesHolder/ShoeLeft"));
         Reset(DressUpItems, "Shoes");
-        Assert.Equal("GirlShoeRight0", Sprite(DressUpGirl + "ShoesHolder/ShoeRight"));
+        Assert.Equal("ShoeRight0", Sprite(DressUpGirl + "ShoesHolder/ShoeRight"));
         Pick("DressUpGameManager", "Bags", DressUpItems, "Bag");
         Assert.Equal("Bag1", Sprite(DressUpGirl + "Body/Bag"));
         Reset(DressUpItems, "Bag");
-        Assert.Equal("GirlBag0", Sprite(DressUpGirl + "Body/Bag"));
+        Assert.Equal("Bag0", Sprite(DressUpGirl + "Body/Bag"));
     }
 
     [Theory]
@@ -174,7 +174,7 @@ public class SalonTests : HostTest
         SceneManager.LoadScene("DressUp");
         Do("wait 0.01");
         Assert.Equal("GirlHair1", Sprite(DressUpGirl + "Body/Neck/Head/HairFront"));
-        Assert.Equal("GirlDress1", Sprite(DressUpGirl + "Body/Dress"));
+        Assert.Equal("Dress1", Sprite(DressUpGirl + "Body/Dress"));
         Assert.Equal("Lipstick0", Sprite(DressUpGirl + "Body/Neck/Head/MouthHolder/MouthOpenHappyLipstick"));
         Assert.Equal(stone, Get<Image>(DressUpGirl + "Body/Neck/Head/Necklace/Necklace1(Clone)/JewBase/MainStones/MainStoneSlot/#0/Color").color);
     }
