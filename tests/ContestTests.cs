@@ -47,7 +47,12 @@ public class ContestTests : HostTest
         PlayerPrefs.SetInt("SelectedGirl", 1);
         PlayerPrefs.SetInt("Dress", 2);
         PlayerPrefs.SetInt("Necklace", 0);
+        PlayerPrefs.SetInt("EyeLash", 1);
+        PlayerPrefs.SetInt("EyeShadow", 1);
         Host.Start("Contest");
+        Assert.Equal("Lash1", Sprite(Player + Head + "EyesHolder/EyeHolderLeft/EyeOpenLeft/EyeLashesAndLiner/EyeLash2"));
+        Assert.False(Get(Player + Head + "EyesHolder/EyeHolderLeft/EyeOpenLeft/EyeLashesAndLiner/EyeLash").activeSelf);
+        Assert.Equal(Scenes.assets.makeUp.eyeShadowColors[1].color, Get<Image>(Player + Head + "EyesHolder/EyeHolderRight/EyeShadow").color);
         Assert.Equal("Dress2", Sprite(Player + Head + "Dress"));
         Assert.Equal("GirlHair1", Sprite(Player + Head + "HairFront"));
         Assert.Equal("Necklace0(Clone)", Get(Player + Head + "Necklace/#0").name);
