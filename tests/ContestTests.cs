@@ -11,8 +11,6 @@ public class ContestTests : HostTest
     const string Head = Legs + "Body/Neck/Head/";
     static readonly string[] ScoreKeys = { "Dress", "Shoes", "Bag", "Socks", "Blush", "EyeShadow", "EyeLash", "Lipstick", "Necklace", "Bracelet" };
 
-    static string Sprite(string path) { return Get<Image>(path).sprite.name; }
-
     static string[] Rival(int n)
     {
         string rival = Player + "Random" + n;

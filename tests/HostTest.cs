@@ -49,6 +49,13 @@ public abstract class HostTest : IDisposable
         return Get(path).GetComponent<T>();
     }
 
+    /// <summary>The name of the sprite that the object's Image shows, or null.</summary>
+    protected static string Sprite(string path)
+    {
+        Sprite sprite = Get<UnityEngine.UI.Image>(path).sprite;
+        return sprite ? sprite.name : null;
+    }
+
     protected static readonly string[] Tools = { "ItemWelder", "ItemCloth", "ItemHammer" };
 
     /// <summary>Drags a repair tool over the targets at these x (the row of its kind) and lets them fade.</summary>

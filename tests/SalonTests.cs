@@ -13,8 +13,6 @@ public class SalonTests : HostTest
     const string DressUpItems = DressUpUi + "DressUpInterface/ItemSelectScroll/Viewport/Content/#";
     const string LeftLashes = "EyesHolder/EyeHolderLeft/EyeOpenLeft/EyeLashesAndLiner/";
 
-    static string Sprite(string path) { Image image = Get<Image>(path); return image.sprite ? image.sprite.name : null; }
-
     /// <summary>Opens a category, checks its list and locks, and picks item 1.</summary>
     static void Pick(string manager, string category, string items, string key)
     {
