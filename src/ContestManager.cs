@@ -39,6 +39,7 @@ public class ContestManager : MonoBehaviour
     private GameObject eyeBrowLeft;
 
     private GameObject canvas;
+    private Coroutine waitForResultsCoroutine;
 
     
 
@@ -764,7 +765,7 @@ public class ContestManager : MonoBehaviour
 
 
     void GenerateRandomGirl(int girlNo) {
-        int random = Random.Range(0, girlsDataSO.dresses.Count - 1);
+        int random = Random.Range(0, girlsDataSO.dresses.Count);
 
         if (PlayerPrefs.HasKey("Dress"))
         {
@@ -809,7 +810,7 @@ public class ContestManager : MonoBehaviour
         PlayerPrefs.SetInt("RandomDress" + girlNo.ToString(), random);
 
 
-        random = Random.Range(0, girlsDataSO.shoes.Count - 1);
+        random = Random.Range(0, girlsDataSO.shoes.Count);
 
         if (PlayerPrefs.HasKey("Shoes"))
         {
@@ -853,7 +854,7 @@ public class ContestManager : MonoBehaviour
         
         PlayerPrefs.SetInt("RandomShoes" + girlNo.ToString(), random);
 
-        random = Random.Range(0, girlsDataSO.socks.Count - 1);
+        random = Random.Range(0, girlsDataSO.socks.Count);
 
         if (PlayerPrefs.HasKey("Socks"))
         {
@@ -895,7 +896,7 @@ public class ContestManager : MonoBehaviour
         PlayerPrefs.SetInt("RandomSocks" + girlNo.ToString(), random);
 
 
-        random = Random.Range(0, girlsDataSO.bags.Count - 1);
+        random = Random.Range(0, girlsDataSO.bags.Count);
 
         if (PlayerPrefs.HasKey("Bag"))
         {
@@ -955,7 +956,7 @@ public class ContestManager : MonoBehaviour
 
 
 
-        random = Random.Range(0, makeUpDataSO.hairs.Count - 1);
+        random = Random.Range(0, makeUpDataSO.hairs.Count);
 
         if (girlNo == 1)
         {
@@ -1004,7 +1005,7 @@ public class ContestManager : MonoBehaviour
 
 
 
-        random = Random.Range(0, makeUpDataSO.blushes.Count - 1);
+        random = Random.Range(0, makeUpDataSO.blushes.Count);
 
         if (girlNo == 1)
         {
@@ -1021,7 +1022,7 @@ public class ContestManager : MonoBehaviour
 
         if (girlNo == 1)
         {
-            random = Random.Range(0, jewelryDataSO.braceletPrefabs.Count - 1);
+            random = Random.Range(0, jewelryDataSO.braceletPrefabs.Count);
             randomBracelet = jewelryDataSO.braceletPrefabs[random].piece;
             randomNecklace = jewelryDataSO.necklacePrefabs[random].piece;
             randomTiara = jewelryDataSO.tiarasPrefabs[random].piece;
@@ -1029,7 +1030,7 @@ public class ContestManager : MonoBehaviour
         }
         else
         {
-            random = Random.Range(0, jewelryDataSO.braceletPrefabs.Count - 1);
+            random = Random.Range(0, jewelryDataSO.braceletPrefabs.Count);
             randomBracelet2 = jewelryDataSO.braceletPrefabs[random].piece;
             randomNecklace2 = jewelryDataSO.necklacePrefabs[random].piece;
             randomTiara2 = jewelryDataSO.tiarasPrefabs[random].piece;
@@ -1043,7 +1044,7 @@ public class ContestManager : MonoBehaviour
 
 
 
-        random = Random.Range(0, jewelryDataSO.sideStones.Count - 1);
+        random = Random.Range(0, jewelryDataSO.sideStones.Count);
 
         if (girlNo == 1)
         {
@@ -1059,7 +1060,7 @@ public class ContestManager : MonoBehaviour
 
 
 
-        random = Random.Range(0, jewelryDataSO.sideStones.Count - 1);
+        random = Random.Range(0, jewelryDataSO.sideStones.Count);
 
         if (girlNo == 1)
         {
@@ -1073,7 +1074,7 @@ public class ContestManager : MonoBehaviour
         PlayerPrefs.SetInt("Random2SideStones" + girlNo.ToString(), random);
 
 
-        random = Random.Range(0, jewelryDataSO.mainStonesPrefabs.Count - 1);
+        random = Random.Range(0, jewelryDataSO.mainStonesPrefabs.Count);
 
         if (girlNo == 1)
         {
@@ -1088,7 +1089,7 @@ public class ContestManager : MonoBehaviour
 
 
 
-        random = Random.Range(0, jewelryDataSO.mainStoneColors.Count - 1);
+        random = Random.Range(0, jewelryDataSO.mainStoneColors.Count);
 
         if (girlNo == 1)
         {
@@ -1371,8 +1372,11 @@ public class ContestManager : MonoBehaviour
 
     public void WaitForResults()
     {
-        StopCoroutine("WaitForResults");
-        StartCoroutine(WaitForResults(3f));
+        if (waitForResultsCoroutine != null)
+        {
+            StopCoroutine(waitForResultsCoroutine);
+        }
+        waitForResultsCoroutine = StartCoroutine(WaitForResults(3f));
     }
 
 

@@ -686,6 +686,7 @@ public class DressUpGameManager : MonoBehaviour
 
                     ChangeSocks(x.sprite, true);
                     PlayerPrefs.SetInt("Socks", data.socks.IndexOf(x));
+                    PlayerPrefs.Save();
                 }
                 else
                 {

@@ -283,6 +283,7 @@ public class JewelryMakerManager : MonoBehaviour
                 PlayerPrefs.Save();
                 break;
         }
+        PlayerPrefs.Save();
         StartCoroutine(SetActiveAfterTime(canvas.transform.Find("JewelryMakerMenu/Interface/BtnCheck").gameObject, 1.2f));
     }
     public void RestartItemMenus()
@@ -378,6 +379,7 @@ public class JewelryMakerManager : MonoBehaviour
                                     PlayerPrefs.Save();
                                     break;
                             }
+                            PlayerPrefs.Save();
                         }
                         else
                         {
@@ -400,6 +402,7 @@ public class JewelryMakerManager : MonoBehaviour
                                     PlayerPrefs.Save();
                                     break;
                             }
+                            PlayerPrefs.Save();
                         }
                     }
                     else
@@ -499,6 +502,7 @@ public class JewelryMakerManager : MonoBehaviour
                                 PlayerPrefs.Save();
                                 break;
                         }
+                        PlayerPrefs.Save();
                     }
                     else
                     {
@@ -548,6 +552,7 @@ public class JewelryMakerManager : MonoBehaviour
                                 PlayerPrefs.Save();
                                 break;
                         }
+                        PlayerPrefs.Save();
                     }
                     else
                     {
@@ -620,12 +625,13 @@ public class JewelryMakerManager : MonoBehaviour
                         if (mainStone.transform.Find("Color").GetComponent<Image>().color != jmscd.mainStoneColor)
                         {
                             StartCoroutine(ChangeColor(mainStone.transform.Find("Color").GetComponent<Image>(), mainStone.transform.Find("Color").GetComponent<Image>().color, jmscd.mainStoneColor));
+                            GlobalVariables.DecoratedMainStoneData.color = jmscd.mainStoneColor;
                         }
                         else
                         {
                             StartCoroutine(ChangeColor(mainStone.transform.Find("Color").GetComponent<Image>(), mainStone.transform.Find("Color").GetComponent<Image>().color, Color.white));
+                            GlobalVariables.DecoratedMainStoneData.color = Color.white;
                         }
-                        GlobalVariables.DecoratedMainStoneData.color = jmscd.mainStoneColor;
                     }
                     else
                     {
@@ -699,7 +705,7 @@ public class JewelryMakerManager : MonoBehaviour
                         {
                             mainStone.transform.Find("Mask/Pattern").GetComponent<Image>().sprite = transparentSprite;
                         }
-                        GlobalVariables.DecoratedMainStoneData.pattern = jmspd.stonePattern;
+                        GlobalVariables.DecoratedMainStoneData.pattern = mainStone.transform.Find("Mask/Pattern").GetComponent<Image>().sprite;
                     }
                     else
                     {

@@ -24,13 +24,14 @@ public class ScrollArrow : MonoBehaviour {
     public float speed = 3;
 
     private bool moving;
+    private Coroutine movingCoroutine;
     
     public void Move() {
         if(SoundManager.Instance != null){
             SoundManager.Instance.PlaySound("MoveMenu");
         }
         moving = true;
-        StartCoroutine (MovingCoroutine ());
+        movingCoroutine = StartCoroutine (MovingCoroutine ());
     }
 
     public void Stop() {
@@ -38,12 +39,14 @@ public class ScrollArrow : MonoBehaviour {
             SoundManager.Instance.moveMenuSound.Stop();
         }
         moving = false;
-        StopCoroutine ("MovingCoroutine");
+        if (movingCoroutine != null) {
+            StopCoroutine (movingCoroutine);
+        }
     }
 
     private IEnumerator MovingCoroutine() {
         
-        // The loop ends at its next check once Stop sets moving to false.
+        // Stop ends this coroutine at once; the loop also ends at its next check once moving is false.
         while (moving) {
             switch (direction) {
                 case ScrollMovementDirection.Right:

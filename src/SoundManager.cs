@@ -72,17 +72,24 @@ public class SoundManager : MonoBehaviour
 	/// </summary>
 	public static int soundOn = 1; //0 je muted
 	public static bool forceTurnOff = false;
+	private bool gameplayMusicFading;
 
 	void Start()
 	{
+		// A copy that a reloaded scene brings removes itself, so one manager keeps playing.
+		if (Instance != this)
+		{
+			Destroy (gameObject);
+			return;
+		}
 		// Keeps this object, and with it every child AudioSource, alive across scene changes so
 		// music is not cut off by a load.
 		DontDestroyOnLoad (gameObject);
 		// Saved flags are applied only when a SoundOn key exists; on a first run the defaults of 1
-		// stay and nothing is muted.
+		// stay and nothing is muted. MusicOn, which nothing saves, reads as on when it is absent.
 		if (PlayerPrefs.HasKey ("SoundOn"))
 		{
-			SoundManager.musicOn = PlayerPrefs.GetInt ("MusicOn");
+			SoundManager.musicOn = PlayerPrefs.GetInt ("MusicOn", 1);
 			SoundManager.soundOn = PlayerPrefs.GetInt ("SoundOn");
 			if (SoundManager.soundOn == 1)
 			{
@@ -133,7 +140,8 @@ public class SoundManager : MonoBehaviour
 	
 	public void Stop_GameplayMusic()
 	{
-		if (gameplayMusic.clip != null && musicOn == 1) {
+		if (gameplayMusic.clip != null && musicOn == 1 && !gameplayMusicFading) {
+			gameplayMusicFading = true;
 			// Fades instead of stopping at once: volume drops by 0.005 per frame, so from 1.0 it
 			// takes 200 frames, about 3.3 seconds at 60 fps.
 			StartCoroutine(FadeOut(gameplayMusic, 0.005f));
@@ -493,6 +501,7 @@ public class SoundManager : MonoBehaviour
 		// of in silence.
 		sound.Stop();
 		sound.volume = originalVolume;
+		gameplayMusicFading = false;
 	}
 	
 	public void MuteUnmute()

@@ -115,10 +115,10 @@ public class Sticker : MonoBehaviour,IPointerDownHandler,IDragHandler,IEndDragHa
         touchDelta = Mathf.Sqrt(Mathf.Pow((origine.x - stickPos.x),2)
                                 +Mathf.Pow((origine.y-stickPos.y),2));
         
-        // Size is minWidth times the distance, then clamped. For example, with minWidth 100 a
-        // distance of 1.5 gives 150, which is then kept between the min and max bounds.
+        // Size is the minimum times the distance, then clamped. For example, with minWidth 100 a
+        // distance of 1.5 gives a width of 150, which is then kept between the min and max bounds.
         newWidth = minWidth*touchDelta;
-        newHeight = minWidth*touchDelta;
+        newHeight = minHeight*touchDelta;
         if(newHeight > maxHeight)
             newHeight = maxHeight;
         if(newHeight < minHeight)

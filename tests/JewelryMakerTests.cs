@@ -156,10 +156,15 @@ public class JewelryMakerTests : HostTest
         Color color = Scenes.assets.jewelry.mainStoneColors[0].mainStoneColor;
         Assert.Equal(color, Get<Image>(Stone + "MainStoneHolder/#0/Color").color);
         Assert.Equal(color, decorated.color);
+        Do("click " + StoneChoices + "0", "wait 0.3");
+        Assert.Equal(Color.white, Get<Image>(Stone + "MainStoneHolder/#0/Color").color);
+        Assert.Equal(Color.white, decorated.color);
+        Do("click " + StoneChoices + "0", "wait 0.3");
         Do("call JewelryMakerManager OpenMainStonePatternsSelectMenu", "click " + StoneChoices + "1");
         Assert.Equal("Pattern1", Get<Image>(Stone + "MainStoneHolder/#0/Mask/Pattern").sprite.name);
         Do("click " + StoneChoices + "1");
         Assert.Equal("Transparent", Get<Image>(Stone + "MainStoneHolder/#0/Mask/Pattern").sprite.name);
+        Assert.Equal("Transparent", decorated.pattern.name);
         Do("click " + StoneChoices + "1", "call JewelryMakerManager OpenMainStoneStickersSelectMenu", "click " + StoneChoices + "0");
         Assert.Equal("Sticker0", Get<Image>(Stickers + "0").sprite.name);
         Assert.Equal("Sticker0", decorated.stickers.Single().name);

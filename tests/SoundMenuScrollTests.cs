@@ -37,6 +37,11 @@ public class SoundMenuScrollTests : HostTest
             sound.dressUpShouts.ForEach(s => s.Stop());
         }
         Assert.InRange(shouts, 5, 35);
+
+        SoundManager reloaded = new GameObject("SoundManager").AddComponent<SoundManager>();
+        Do("wait 0.01");
+        Assert.False(reloaded);
+        Assert.Same(sound, SoundManager.Instance);
     }
 
     [Fact]
@@ -79,6 +84,8 @@ public class SoundMenuScrollTests : HostTest
         Assert.All(Sources(), s => Assert.False(s.mute));
         Assert.False(Get("Canvas/SoundOnOff/IconOff").activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("SoundOn", -1));
+        Host.Start("Map");
+        Assert.Equal(1, SoundManager.musicOn);
     }
 
     [Fact]
