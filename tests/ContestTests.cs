@@ -40,7 +40,7 @@ public class ContestTests : HostTest
     }
 
     [Fact]
-    public void J14_RivalsAreMadeOnceAndFewChoicesTakeThirdPlace()
+    public void RivalsAreMadeOnceAndFewChoicesTakeThirdPlace()
     {
         PlayerPrefs.SetInt("SelectedGirl", 1);
         PlayerPrefs.SetInt("Dress", 2);

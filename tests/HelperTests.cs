@@ -4,7 +4,7 @@ using Xunit;
 public class HelperTests : HostTest
 {
     [Fact]
-    public void J20_RichTextHelpersWrapTheTextInTheirTags()
+    public void RichTextHelpersWrapTheTextInTheirTags()
     {
         Assert.Equal("<color=red>hi</color>", "hi".Colored(Colors.red));
         Assert.Equal("<color=#ff0000>hi</color>", "hi".Colored("#ff0000"));
@@ -12,7 +12,7 @@ public class HelperTests : HostTest
     }
 
     [Fact]
-    public void J21_DragToPlaceTriggersOnEnterAndRaisesTargetDone()
+    public void DragToPlaceTriggersOnEnterAndRaisesTargetDone()
     {
         TargetCondition_DragToPlace goal = new GameObject("Goal").AddComponent<TargetCondition_DragToPlace>();
         goal.effectTriggerEnum = EEffectTriggerEnum.OnCollisionEnter;

@@ -28,7 +28,7 @@ public class JewelryMakerTests : HostTest
     [InlineData(JewelryType.Bracelet, "chooseBraceletModel", 2)]
     [InlineData(JewelryType.Necklace, "chooseNecklaceModel", 2)]
     [InlineData(JewelryType.Tiara, "chooseTiaraModel", 2)]
-    public void J7_ThePiecesOfTheTypeAreOfferedAndAnUnlockedOneIsSetForRepair(JewelryType type, string sound, int targets)
+    public void ThePiecesOfTheTypeAreOfferedAndAnUnlockedOneIsSetForRepair(JewelryType type, string sound, int targets)
     {
         JewelryMakerManager.chosenJewelryType = type;
         Host.Start("JewelryMaker");
@@ -63,7 +63,7 @@ public class JewelryMakerTests : HostTest
     }
 
     [Fact]
-    public void J8_RepairingBothEarringsSavesThePieceAndMovesOnToDecoration()
+    public void RepairingBothEarringsSavesThePieceAndMovesOnToDecoration()
     {
         foreach (string key in new[] { "SideStones1Earring", "SideStones2Earring", "BaseColorEarring" })
             PlayerPrefs.SetInt(key, 1);
@@ -119,7 +119,7 @@ public class JewelryMakerTests : HostTest
     }
 
     [Fact]
-    public void J9_BaseColourAndSideStonesChangeThePieceAndAreSavedForTheType()
+    public void BaseColourAndSideStonesChangeThePieceAndAreSavedForTheType()
     {
         Choose(JewelryType.Earrings, 0);
         Do("call JewelryMakerManager OpenBaseColorsMenu");
@@ -146,7 +146,7 @@ public class JewelryMakerTests : HostTest
     }
 
     [Fact]
-    public void J10_TheDecoratedMainStoneGoesOnThePiece()
+    public void TheDecoratedMainStoneGoesOnThePiece()
     {
         Choose(JewelryType.Earrings, 0);
         MainStoneStruct decorated = GlobalVariables.DecoratedMainStoneData;
@@ -192,7 +192,7 @@ public class JewelryMakerTests : HostTest
     }
 
     [Fact]
-    public void J11_StickersMoveTurnAndSizeWithinTheirLimitsAndAreRecordedAtTheirIndex()
+    public void StickersMoveTurnAndSizeWithinTheirLimitsAndAreRecordedAtTheirIndex()
     {
         Choose(JewelryType.Earrings, 0);
         MainStoneStruct decorated = GlobalVariables.DecoratedMainStoneData;

@@ -29,7 +29,7 @@ public class SalonTests : HostTest
     }
 
     [Fact]
-    public void J12_TheSalonShowsTheGirlWithHerMakeUpAndJewelry()
+    public void TheSalonShowsTheGirlWithHerMakeUpAndJewelry()
     {
         foreach (var pref in new[] { ("SelectedGirl", 1), ("Lipstick", 1), ("EyeShadow", 0), ("Tiara", 1), ("SideStones1Tiara", 1), ("Earrings", 0) })
             PlayerPrefs.SetInt(pref.Item1, pref.Item2);
@@ -83,7 +83,7 @@ public class SalonTests : HostTest
     }
 
     [Fact]
-    public void J13_DressUpShowsTheGirlWithHerClothesMakeUpAndJewelry()
+    public void DressUpShowsTheGirlWithHerClothesMakeUpAndJewelry()
     {
         foreach (var pref in new[] { ("SelectedGirl", 2), ("Dress", 1), ("Socks", 1), ("Shoes", 0), ("Hair", 1), ("Blush", 1), ("EyeLash", 0), ("Lipstick", 0), ("Bracelet", 0), ("SideStones2Bracelet", 1), ("BaseColorBracelet", 1) })
             PlayerPrefs.SetInt(pref.Item1, pref.Item2);

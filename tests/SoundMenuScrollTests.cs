@@ -10,7 +10,7 @@ public class SoundMenuScrollTests : HostTest
     static AudioSource[] Sources() { return Get("SoundManager").transform.Cast<Transform>().Select(t => t.GetComponent<AudioSource>()).ToArray(); }
 
     [Fact]
-    public void J17_SoundsPlayByKeyAndStopAMomentAfterStopSound()
+    public void SoundsPlayByKeyAndStopAMomentAfterStopSound()
     {
         Host.Start("Map");
         SoundManager sound = SoundManager.Instance;
@@ -100,7 +100,7 @@ public class SoundMenuScrollTests : HostTest
     }
 
     [Fact]
-    public void J18_MenusOpenThroughTheirAnimatorAndCloseThemselves()
+    public void MenusOpenThroughTheirAnimatorAndCloseThemselves()
     {
         Host.Start("JewelryMaker");
         GameObject tutorial = Get("Canvas/PopUps/PopUpTutorial");
@@ -139,7 +139,7 @@ public class SoundMenuScrollTests : HostTest
     }
 
     [Fact]
-    public void J19_AHeldArrowScrollsTowardItsSideWithinTheRange()
+    public void AHeldArrowScrollsTowardItsSideWithinTheRange()
     {
         Host.Start("JewelryMaker");
         const string Arrow = "Canvas/JewelryMakerMenu/DecorationItems/DecorationChoices/Arrow";

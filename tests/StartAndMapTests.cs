@@ -10,7 +10,7 @@ public class StartAndMapTests : HostTest
     const string LeftLashes = Head + "EyesHolder/EyeHolderLeft/EyeOpenLeft/EyeLashesAndLiner/";
 
     [Fact]
-    public void J1_LoadingBarFillsByAHundredthEveryQuarterTenthThenLoadsSplash()
+    public void LoadingBarFillsByAHundredthEveryQuarterTenthThenLoadsSplash()
     {
         Host.Start("Loading");
         Image bar = Get<Image>("Canvas/LoadingBar");
@@ -25,7 +25,7 @@ public class StartAndMapTests : HostTest
     }
 
     [Fact]
-    public void J2_IntroLoadsSplash()
+    public void IntroLoadsSplash()
     {
         Host.Start("Loading");
         Do("call IntroLoading LoadSpashScreen");
@@ -33,7 +33,7 @@ public class StartAndMapTests : HostTest
     }
 
     [Fact]
-    public void J3_EachPrincessBlinksAndWearsHerDefaults()
+    public void EachPrincessBlinksAndWearsHerDefaults()
     {
         Host.Start("GirlChoose");
         GirlsData data = Scenes.assets.girls;
@@ -55,7 +55,7 @@ public class StartAndMapTests : HostTest
     }
 
     [Fact]
-    public void J4_PickingAPrincessClearsEarlierChoicesAndGoesToTheMap()
+    public void PickingAPrincessClearsEarlierChoicesAndGoesToTheMap()
     {
         foreach (string key in new[] { "Necklace", "SideStones1Tiara", "Lipstick", "Hair", "Dress", "Bag" })
             PlayerPrefs.SetInt(key, 1);
@@ -75,7 +75,7 @@ public class StartAndMapTests : HostTest
     }
 
     [Fact]
-    public void J5_LockedPrincessOpensOnlyWhenTheAdIsWatched()
+    public void LockedPrincessOpensOnlyWhenTheAdIsWatched()
     {
         Host.Start("GirlChoose");
         SDKManager.Instance.videoWatched = false;
@@ -105,7 +105,7 @@ public class StartAndMapTests : HostTest
     }
 
     [Fact]
-    public void J6_EscapeOnTheMapGoesHomeAndMoreGamesReachesTheSdk()
+    public void EscapeOnTheMapGoesHomeAndMoreGamesReachesTheSdk()
     {
         Host.Start("Map");
         Assert.Contains("SDK: SuperRelaxation 3", Output("click Canvas/MoreGames"));

@@ -14,7 +14,7 @@ public class UnlockTests : HostTest
     [InlineData("JewelryMaker", "call JewelryMakerManager OpenBaseColorsMenu", "Canvas/JewelryMakerMenu" + Choices + "#3/Lock", "JewelryBaseColorsUnlocked")]
     [InlineData("JewelryMaker", "call JewelryMakerManager OpenMainStoneDecorationMenu;call JewelryMakerManager OpenMainStonePatternsSelectMenu", "Canvas/MainStoneDecorationMenu" + Choices + "#2/Lock", "JewelryMainStonePatternsUnlocked")]
     [InlineData("MakeUp", "call MakeUpManager OpenEyeLashesCategory", "Canvas/InterfaceHolder/ItemSelectScroll/Viewport/Content/#3/Lock", "EyeLashesUnlocked")]
-    public void J15_AWatchedAdUnlocksTheItemHidesItsLockAndSavesIt(string scene, string open, string lockPath, string key)
+    public void AWatchedAdUnlocksTheItemHidesItsLockAndSavesIt(string scene, string open, string lockPath, string key)
     {
         JewelryMakerManager.chosenJewelryType = JewelryType.Tiara;
         Host.Start(scene);
@@ -43,7 +43,7 @@ public class UnlockTests : HostTest
     }
 
     [Fact]
-    public void J16_EveryUnlockedItemOfEveryListComesBackAfterARestart()
+    public void EveryUnlockedItemOfEveryListComesBackAfterARestart()
     {
         Assets before = new Assets();
         ScriptableObject[] assets = { before.girls, before.makeUp, before.jewelry };
